@@ -6,7 +6,7 @@ namespace CMS.Plugin.ProductManagement.Abstractions;
 /// <summary>
 /// Module type for the abstractions assembly. It holds no configuration of its own.
 /// </summary>
-public class CMSPluginProductManagementAbstractionsModule
+public class CMSPluginProductManagementAbstractionsModule : AbpModule
 {
     public CMSPluginProductManagementAbstractionsModule()
     {

@@ -45,9 +45,8 @@ public interface IProductAssociationChecker
     /// <returns>值1：用于描述是否被使用，值2：如果被使用了，被使用的信息</returns>
     public Task<(bool, string)> HasBeenAssociationAsync(Guid productId)
     {
-        // By default every product is reported as associated, with empty info, unless an
-        // implementer overrides this.
-        return Task.FromResult((true, string.Empty));
+        // By default no product is reported as associated, unless an implementer overrides this.
+        return Task.FromResult((false, string.Empty));
     }
 
     /// <summary>
@@ -58,7 +57,7 @@ public interface IProductAssociationChecker
     public async Task<List<(Guid, string)>> HasBeenAssociationAsync(IEnumerable<Guid> productIds)
     {
         // Uses the same collection rule as the usage check, built on the single-id association
-        // check. With the default, every id is returned.
+        // check. With the default, no id is returned.
         var result = new List<(Guid, string)>();
         foreach (var id in productIds)
         {
