@@ -52,14 +52,14 @@ namespace CMS.Extensions.Abp.AspNetCore.Mvc.Filters
             );
 
             var logLevel = context.Exception.GetLogLevel();
-            // The builder collects the serialized error info but is not passed to the logger
-            // below.
+            // The serialized error info that the client gets is logged just before the exception.
             var remoteServiceErrorInfoBuilder = new StringBuilder();
             remoteServiceErrorInfoBuilder.AppendLine("---------- RemoteServiceErrorInfo ----------");
             remoteServiceErrorInfoBuilder.AppendLine(context.GetRequiredService<IJsonSerializer>().Serialize(remoteServiceErrorInfo, indented: true));
 
             //此处记录日志时，使用可能注入的 ILogger 类型，如果没有注入则使用 NullLogger
             var logger = context.GetService<ILogger<AbpExceptionFilter>>(NullLogger<AbpExceptionFilter>.Instance);
+            logger.LogWithLevel(logLevel, remoteServiceErrorInfoBuilder.ToString());
             logger.LogException(context.Exception, logLevel);
 
             await context.GetRequiredService<IExceptionNotifier>().NotifyAsync(new ExceptionNotificationContext(
