@@ -105,6 +105,7 @@ namespace CMS.Tests
             await using (var app = await StartAsync(languageRoot: false))
             {
                 Assert.Equal(CultureInfo.CurrentCulture.Name, await app.GetTestClient().GetStringAsync("/test/culture"));
+                Assert.Equal(418, (int)(await app.GetTestClient().GetAsync("/test/fail/jammed")).StatusCode);
             }
         }
 

@@ -75,6 +75,10 @@ public class ProductManagementTests
         Assert.Equal(3, all.TotalCount);
         Assert.Equal(new[] { Gear, Shaft, Nut }, all.Items);
 
+        var unfilteredPage = await products.GetListAsync(new QueryProductRequest { SkipCount = 1, MaxResultCount = 1 });
+        Assert.Equal(3, unfilteredPage.TotalCount);
+        Assert.Equal(new[] { Shaft }, unfilteredPage.Items);
+
         var firstPage = await products.GetListAsync(new QueryProductRequest { Filter = "G" });
         Assert.Equal(2, firstPage.TotalCount);
         Assert.Equal(new[] { Gear, Nut }, firstPage.Items);

@@ -74,8 +74,8 @@ public class DefaultProductProvider : IProductProvider
         var total = string.IsNullOrEmpty(input?.Filter) ? (_productManagementOptions.MockProductModels?.Count ?? 0) :
             (_productManagementOptions.MockProductModels?.Count(o => (o.Name?.Contains(input.Filter) ?? false)
                                                                      || (o.Model?.Contains(input.Filter) ?? false)) ?? 0);
-        // Without a filter, the whole catalogue list is returned with no Skip or Take applied.
-        var items = string.IsNullOrEmpty(input?.Filter) ? (_productManagementOptions.MockProductModels ?? new List<ProductModel>()) :
+        // Without a filter, the page is taken from the whole catalogue; a null request gives it all.
+        var items = string.IsNullOrEmpty(input?.Filter) ? (_productManagementOptions.MockProductModels?.Skip(input?.SkipCount ?? 0).Take(input?.MaxResultCount ?? int.MaxValue).ToList() ?? new List<ProductModel>()) :
             (_productManagementOptions.MockProductModels?.Where(o => (o.Name?.Contains(input.Filter) ?? false)
                                                          || (o.Model?.Contains(input.Filter) ?? false))
                                           .Skip(input.SkipCount).Take(input.MaxResultCount).ToList()

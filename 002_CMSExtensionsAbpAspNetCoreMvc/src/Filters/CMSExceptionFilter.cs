@@ -26,13 +26,12 @@ namespace CMS.Extensions.Abp.AspNetCore.Mvc.Filters
 
         /// <summary>
         /// Runs under the language root's culture so converted error messages come out in the
-        /// user's language; this resolves ILanguageRoot with GetService and uses it without a null
-        /// check.
+        /// user's language; with no language root they come out in the current culture.
         /// </summary>
         protected override async Task HandleAndWrapException(ExceptionContext context)
         {
             var languageRoot = context.GetService<ILanguageRoot>();
-            using var _ = CultureHelper.Use(languageRoot.Culture);
+            using var _ = languageRoot == null ? null : CultureHelper.Use(languageRoot.Culture);
 
             // 1. 获取全局的 AbpExceptionHandlingOptins 配置
             var exceptionHandlingOptions = context.GetRequiredService<IOptions<AbpExceptionHandlingOptions>>().Value;
