@@ -27,7 +27,7 @@ app.MapControllers();
 app.Run();
 
 /// <summary>
-/// The example host's module: both parts' modules.
+/// The example host's module: both libraries' modules.
 /// </summary>
 [DependsOn(typeof(CMSPluginAbpAspNetCoreMvcModule), typeof(CMSPluginProductManagementAbstractionsModule))]
 public class ExampleModule : AbpModule
