@@ -1,5 +1,6 @@
 using System.Text;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 using Microsoft.Extensions.Options;
@@ -85,7 +86,7 @@ namespace CMS.Extensions.Abp.AspNetCore.Mvc.Filters
             if (context.Exception is AbpDbConcurrencyException)
             {
                 // Concurrency exceptions always end as 500, overriding the status set above.
-                context.HttpContext.Response.StatusCode = 500;
+                context.HttpContext.Response.StatusCode = StatusCodes.Status500InternalServerError;
             }
 
             // Clearing the exception and marking it handled stops MVC from rethrowing it.
